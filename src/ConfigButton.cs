@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using TMPro;
+/// <summary>
+/// Text button that turns blue on hover and opens configView on click.
+/// </summary>
+public class ConfigButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+{
+    public GameObject configView;
+
+    TextMeshProUGUI tmpUGUI;
+    AsyncOperation ao;
+
+    private void Start()
+    {
+        tmpUGUI = GetComponent<TextMeshProUGUI>();
+    }
+
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        tmpUGUI.color = new Color(.145f, .3333f, .8627f);
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        tmpUGUI.color = new Color(1, 1, 1);
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        configView.SetActive(true);
+    }
+}
