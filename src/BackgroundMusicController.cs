@@ -14,7 +14,7 @@ public class BackgroundMusicController : MonoBehaviour
         }
     }
 
-    void fixedUpdate()
+    void FixedUpdate()
     {
         transform.position = Camera.main.transform.position;
     }

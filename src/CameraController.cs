@@ -93,7 +93,7 @@ public class CameraController : MonoBehaviour
         // Mouse Y is ignored while paused so the pitch stays put.
         float shifty = 0;
         if(!Config.isPause)
-            shifty = Input.GetAxis("Mouse Y") ;
+            shifty = Input.GetAxis("Mouse Y") * sensitivityY;
         newEuler.x -= shifty;
         // Pitch is kept between 0 and 45 degrees, from level to looking down.
         newEuler.x = Mathf.Clamp(newEuler.x, 0, 45);

@@ -13,7 +13,7 @@ public class Level1GameController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (trigger.CheckCollide())
+        if (trigger != null && trigger.CheckCollide())
         {
             // The trigger is destroyed so the swap runs only once.
             Destroy(trigger.gameObject);
