@@ -82,8 +82,8 @@ static class Scenes
     }
 
     /// <summary>
-    /// The first level: key and door, the sign, the two halves, what shows only in 2D or 3D, a pillar
-    /// off the 2D line, and the preview camera.
+    /// The first level: the door with its key beyond it, a coin, the sign, the two halves, what shows
+    /// only in 2D or 3D, a pillar off the 2D line, and the preview camera.
     /// </summary>
     static void KeyAndDoor()
     {
@@ -103,30 +103,31 @@ static class Scenes
         previewCamera.mainCamera = camera;
         previewCamera.playerPosition = player.transform;
 
-        GameObject key = Item("Key", new Vector3(3, 1.5f, 0));
-        GameObject door = Box("Door", new Vector3(6, 2, 0), new Vector3(1, 3, 1), true);
+        GameObject door = Box("Door", new Vector3(3, 2, 0), new Vector3(1, 3, 1), true);
         door.tag = "Interactive";
         door.AddComponent<AudioSource>().clip = Sound("door", 1);
         DoorController doorController = door.AddComponent<DoorController>();
-        doorController.key = key;
+        doorController.key = Item("Key", new Vector3(6, 1.5f, 0));
         doorController.level = 3;
 
-        GameObject message = Make("Message", new Vector3(9, 4, 0));
-        message.AddComponent<Text>().text = "拿着钥匙到门前按F";
-        Box("Sign", new Vector3(9, 2, 0), new Vector3(1, 3, 1), true).AddComponent<ShowMessage>().show = message;
+        Item("Coin", new Vector3(8, 1.5f, 0));
 
-        CheckCollider trigger = Box("LevelTrigger", new Vector3(12, 2, 0), new Vector3(1, 3, 1), true).AddComponent<CheckCollider>();
+        GameObject message = Make("Message", new Vector3(11, 4, 0));
+        message.AddComponent<Text>().text = "拿着钥匙到门前按F";
+        Box("Sign", new Vector3(11, 2, 0), new Vector3(1, 3, 1), true).AddComponent<ShowMessage>().show = message;
+
+        CheckCollider trigger = Box("LevelTrigger", new Vector3(14, 2, 0), new Vector3(1, 3, 1), true).AddComponent<CheckCollider>();
         trigger.checkObject = player;
         Level1GameController halves = Make("LevelController", Vector3.zero).AddComponent<Level1GameController>();
         halves.trigger = trigger;
         halves.scene1 = Make("FirstHalf", Vector3.zero);
-        Paint(Make("Crate", new Vector3(16, 4, 0), halves.scene1));
+        Paint(Make("Crate", new Vector3(18, 4, 0), halves.scene1));
         halves.scene2 = Make("SecondHalf", Vector3.zero);
-        Paint(Make("Bridge", new Vector3(18, 4, 0), halves.scene2));
+        Paint(Make("Bridge", new Vector3(20, 4, 0), halves.scene2));
         halves.scene2.SetActive(false);
 
-        Box("Only2D", new Vector3(20, 4, 0), Vector3.one, false).AddComponent<ShowIn2D>();
-        Box("Only3D", new Vector3(20, 4, 3), Vector3.one, false).AddComponent<ShowIn3D>();
+        Box("Only2D", new Vector3(22, 4, 0), Vector3.one, false).AddComponent<ShowIn2D>();
+        Box("Only3D", new Vector3(22, 4, 3), Vector3.one, false).AddComponent<ShowIn3D>();
         Box("Pillar", new Vector3(-2, 3, 4), new Vector3(0.5f, 6, 0.5f), false);
     }
 
@@ -279,6 +280,7 @@ static class Scenes
         ButtonAudio audio = button.AddComponent<ButtonAudio>();
         audio.setHighlight = Sound("highlight", 0.2f);
         audio.setSelect = Sound("select", 0.3f);
+        audio.highlightVolume = 0.5f;
         return button.AddComponent<T>();
     }
 
