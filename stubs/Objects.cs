@@ -67,10 +67,6 @@ namespace UnityEngine
         internal bool kept;
         internal readonly bool isPrefab = Engine.prefabMode;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>
         /// A new object joins the scene that is loaded, or the prefab that the host is building.
         /// </summary>
@@ -215,7 +211,6 @@ namespace UnityEngine
 
         public Vector3 right => Turn(Vector3.right);
         public Vector3 forward => Turn(Vector3.forward);
-        public Vector3 up => Turn(Vector3.up);
 
         public void Rotate(Vector3 eulers) => euler += eulers;
 

@@ -62,7 +62,9 @@ public class PuzzleTests
         Assert.Single(Blocks());
         Assert.Equal((0.3106f, 1f, 0f), Rgb(block));
 
-        Host.Run("frames 30", "call Spawn MoveForward", "frames 1");
+        Host.Run("frames 30");
+        Assert.InRange(block.transform.position.y, 8.5f, 8.8f);
+        Host.Run("call Spawn MoveForward", "frames 1");
         Assert.Equal((1f, (0f, 1f, 0.7935f)), (block.transform.position.z, Rgb(block)));
         Host.Run("call Spawn MoveBack", "frames 1");
         Assert.Equal((0f, (0.3106f, 1f, 0f)), (block.transform.position.z, Rgb(block)));
