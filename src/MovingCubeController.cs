@@ -22,9 +22,9 @@ public class MovingCubeController : MonoBehaviour
     void Update()
     {
         if (isMove) {
-            // Within 0.05 units the cube snaps to the end and stops. Origin and target then swap,
-            // so the next Move goes back the other way.
-            if (Vector3.Distance(targetPos, transform.position) <= 0.05) {
+            // Within 0.05 units of the end, or once past it, the cube snaps to the end and stops.
+            // Origin and target then swap, so the next Move goes back the other way.
+            if (Vector3.Dot(targetPos - transform.position, direction) <= 0.05) {
                 transform.position = targetPos;
                 rig.velocity = Vector3.zero;
                 isMove = false;

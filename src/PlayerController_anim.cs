@@ -134,8 +134,10 @@ public class PlayerController_anim : MonoBehaviour
     {
         if (other.gameObject.tag == "Collection")
         {//if player collide an item, pick it
-            PickUp(other.gameObject);
-            pickupAudio.Play();
+            if (PickUp(other.gameObject))
+            {
+                pickupAudio.Play();
+            }
         }
 
         if (other.gameObject.tag == "Interactive")
