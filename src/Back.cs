@@ -11,7 +11,6 @@ public class Back : MonoBehaviour, IPointerClickHandler//控制鼠标点击
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        Text textA = GetComponent<Text>();
         close.SetActive(false);
     }
 }

@@ -43,7 +43,6 @@ public class CameraController : MonoBehaviour
     void Update()
     {
 
-        string num = Convert.ToString(GetComponent<Camera>().cullingMask, 2);
         // Tab flips the shared flag, and the change is picked up just below in the same frame.
         if (Input.GetKeyDown(KeyCode.Tab) && !Config.isPause) {
              Config.ChangeDimension();
@@ -107,7 +106,7 @@ public class CameraController : MonoBehaviour
     bool CheckLook() {
         // The ray starts one unit behind and one unit above the camera and aims at the player's
         // position.
-        Vector3 start = transform.position - transform.forward + Vector3.up; ;
+        Vector3 start = transform.position - transform.forward + Vector3.up;
         
 
         Ray ray = new Ray(start, player.position - start);

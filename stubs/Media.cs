@@ -89,7 +89,6 @@ namespace UnityEngine
         public float orthographicSize = 5;
         public bool orthographic;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public int cullingMask = -1;
 
         /// <summary>
         /// The enabled camera on an active object tagged MainCamera.
