@@ -13,7 +13,7 @@ public class PlayerController : MonoBehaviour {
     public float lowJumpMultiplier = 2f;
     public float sensitivityX = 1f;
 
-    private Vector3 rotationIn3D = new Vector3(0, 0, 0);
+    private Vector3 rotationIn3D = Vector3.zero;
 
     Player player;
     bool isTransform;
@@ -84,11 +84,11 @@ public class PlayerController : MonoBehaviour {
     protected bool PickUp(GameObject obj) {
         print("Pick Up Item is " + obj.name);
         if (player.holder == null) {
-            Renderer r = obj.GetComponent<Renderer>();
+            Renderer rend = obj.GetComponent<Renderer>();
             // A copied material means the outline changes only this item, not every object sharing
             // the original.
-            Material rr = new Material(r.material);
-            r.material = rr;
+            Material mat = new Material(rend.material);
+            rend.material = mat;
              
             player.holder = obj;
             // 改变layer使收集物无法被摄像机照到
@@ -96,7 +96,7 @@ public class PlayerController : MonoBehaviour {
             // Parented so it moves with the player. Kinematic and with its collider off, it no
             // longer takes part in physics or triggers while carried.
             obj.transform.parent = transform;
-            obj.transform.localEulerAngles = Vector3.zero + new Vector3(0, 90, 0);
+            obj.transform.localEulerAngles = new Vector3(0, 90, 0);
             obj.transform.localPosition = Vector3.zero;
             obj.GetComponent<Rigidbody>().isKinematic = true;
             obj.GetComponent<Collider>().enabled = false;
@@ -231,6 +231,6 @@ public class PlayerController : MonoBehaviour {
         isTransform = false;
         // Entering 3D blends toward this zero rotation, since only a switch to 2D saves the
         // current one.
-        rotationIn3D = new Vector3(0, 0, 0);
+        rotationIn3D = Vector3.zero;
     }
 }

@@ -190,7 +190,7 @@ public class PlayerController_anim : MonoBehaviour
 
             obj.transform.parent = transform;
 
-            obj.transform.localEulerAngles = Vector3.zero + new Vector3(0, 90f, 0);
+            obj.transform.localEulerAngles = new Vector3(0, 90f, 0);
             obj.transform.localPosition = Vector3.zero;
 
             // Kinematic with its collider off, the item follows the player as a child and triggers
