@@ -123,31 +123,31 @@ public class PlayerController : MonoBehaviour {
         float shiftx = Input.GetAxis("Horizontal");
         float shiftz = Input.GetAxis("Vertical");
         // 沿local坐标系方向移动
-        Vector3 direction = rig.velocity;
+        Vector3 velocity = rig.velocity;
         if (Config.is3D) {
             
             // Vertical moves along local right, the camera's view direction, and Horizontal along
             // -forward at half weight. The result is normalised, so full input on both gives about
             // (0.89, 0.45) × speed. Zero input gives zero.
-            Vector3 locatePosition = Vector3.Normalize(shiftz * transform.right - shiftx * transform.forward * 0.5f) * speed;
+            Vector3 dir = Vector3.Normalize(shiftz * transform.right - shiftx * transform.forward * 0.5f) * speed;
             
             // A component left at zero keeps the previous velocity. y always keeps the velocity
             // from jumps and gravity.
-            if(locatePosition.x != 0) {
-                direction.x = locatePosition.x;
+            if(dir.x != 0) {
+                velocity.x = dir.x;
             }
-            if(locatePosition.z != 0) {
-                direction.z = locatePosition.z;
+            if(dir.z != 0) {
+                velocity.z = dir.z;
             }
         }
         else {
             // In 2D only the world x axis is driven; y and z keep their current velocity.
             if (shiftx != 0) {
-                direction = new Vector3(shiftx * speed, rig.velocity.y, rig.velocity.z);   
+                velocity = new Vector3(shiftx * speed, rig.velocity.y, rig.velocity.z);   
             }
         }
 
-        rig.velocity = direction;
+        rig.velocity = velocity;
         
         // 移动视野
         if (Config.is3D) {
